@@ -57,7 +57,7 @@ namespace VelneRex
 
 			string sCurrentUser = oPrincipal.Identity.Name;
 
-			sCurrentUser = sCurrentUser.Split('\\')[1];
+			sCurrentUser = sCurrentUser.Split('\\').Last();
 
 			return sCurrentUser;
 		}
@@ -155,21 +155,25 @@ namespace VelneRex
 				// The test needs "./test" to be absent beforehand, because it checks that
 				// CreateShortcut creates the folder.
 				Assert.IsFalse(Directory.Exists("./test"));
-				Assert.IsTrue(CreateShortcut("./test", @"C:\Windows\System32\calc.exe"));
+				File.WriteAllText("report.txt", "report");
+				Assert.IsTrue(CreateShortcut("./test", "report.txt"));
 				Assert.IsTrue(Directory.Exists("./test"));
 
                 // Suppression des éléments créés dans ./test
 				Directory.EnumerateFiles("./test").ToList().ForEach(file => File.Delete(file));
 				Directory.Delete("./test", true);
+				File.Delete("report.txt");
 			}
 
             [TestMethod]
             public void CreateShortcut_AsExpected()
 			{
-				Assert.IsTrue(CreateShortcut("./", @"C:\Windows\System32\calc.exe"));
-				// The link name comes from the target, so calc.exe leaves "calc.lnk" in the
+				File.WriteAllText("report.txt", "report");
+				Assert.IsTrue(CreateShortcut("./", "report.txt"));
+				// The link name comes from the target, so report.txt leaves "report.lnk" in the
 				// working directory.
-				File.Delete("calc.lnk");
+				File.Delete("report.lnk");
+				File.Delete("report.txt");
 			}
 
             [TestMethod]

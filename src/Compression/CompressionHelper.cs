@@ -111,12 +111,12 @@ namespace VelneRex.Compression
         public static bool UnZipFile(string sZipFile, string sDestinationFolder, string sPassword = "")
         {
             if (string.IsNullOrWhiteSpace(sZipFile)) throw new ArgumentNullException("Compression.UnZipFile() : Le nom du fichier zip doit être précisé.");
+            sZipFile = sZipFile.EndsWith(".zip") ? sZipFile : sZipFile + ".zip";
             if (string.IsNullOrWhiteSpace(sDestinationFolder)) throw new ArgumentNullException("Compression.UnZipFile() : Le chemin de destination doit être précisé.");
             else if (!File.Exists(sZipFile)) return false;
             else if (!Directory.Exists(sDestinationFolder)) return false;
             else
             {
-                sZipFile = sZipFile.EndsWith(".zip") ? sZipFile : sZipFile + ".zip";
                 try
                 {
                     using (ZipFile oZipFile = new ZipFile(sZipFile))
@@ -921,6 +921,26 @@ namespace VelneRex.Compression
                 File.Delete("./test3.txt");
             }
 
+
+
+
+            /// <summary>
+            /// Vérifie le UnZipFile d'une archive nommée sans .zip, comme pour SaveZipFile
+            ///</summary>
+            [TestMethod()]
+            public void UnZipFile_NameWithoutExtension()
+            {
+                Directory.CreateDirectory("test");
+                File.WriteAllText("./test1.txt", "test");
+                List<string> asFileInZip = new List<string>();
+                asFileInZip.Add(@"./test1.txt");
+                Assert.IsTrue(CompressionHelper.SaveZipFile("test", asFileInZip, "MyPass"));
+                Assert.IsTrue(CompressionHelper.UnZipFile("test", "./test", "MyPass"));
+                Assert.AreEqual("test", File.ReadAllText("./test/test1.txt"));
+                File.Delete("test.zip");
+                Directory.Delete("test", true);
+                File.Delete("./test1.txt");
+            }
 
 
 

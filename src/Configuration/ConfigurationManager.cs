@@ -101,14 +101,13 @@ namespace VelneRex.Configuration
                         this.ConfigurationValues.Add(new Section(sSection) { oParam });
                     else
                     {
-                        // Here the key is compared with plain ==, which is case-sensitive, unlike
-                        // the section lookup.
-                        var oCurrentParam = oCurrentConfigurationSection.FirstOrDefault(m => m.Key == oParam.Key);
+                        // Keys are matched ignoring case, as in GetParam and the section lookup.
+                        var oCurrentParam = oCurrentConfigurationSection.FirstOrDefault(m => string.Equals(m.Key, oParam.Key, StringComparison.CurrentCultureIgnoreCase));
 
                         if (oCurrentParam == null)
                             oCurrentConfigurationSection.Add(oParam);
                         else
-                            oCurrentParam = oParam;
+                            oCurrentConfigurationSection[oCurrentConfigurationSection.IndexOf(oCurrentParam)] = oParam;
 
                     }
 
@@ -162,9 +161,8 @@ namespace VelneRex.Configuration
                         });
                     else
                     {
-                        // The key match here is case-sensitive (==). GetParam matches keys
-                        // ignoring case.
-                        var oCurrentParam = oCurrentConfigurationSection.FirstOrDefault(m => m.Key == sKey);
+                        // Keys are matched ignoring case, as in GetParam.
+                        var oCurrentParam = oCurrentConfigurationSection.FirstOrDefault(m => string.Equals(m.Key, sKey, StringComparison.CurrentCultureIgnoreCase));
 
                         if (oCurrentParam == null)
                             oCurrentConfigurationSection.Add(new Param(sKey, oValue, bEncryptedValue) { Description = sDescription });
@@ -577,13 +575,69 @@ namespace VelneRex.Configuration
             }
 
             [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
+            public void SetParam_Param_ExistantKey_Saved()
+            {
+                File.Copy("TDD.xml", "test4.xml", true);
+
+                ConfigurationManager oTest = new ConfigurationManager("test4.xml");
+
+                // The section must hold the new Param in place of the old one, so Save writes it.
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(oTest.SetParam("base", new Param("email", "new@example.org")));
+                oTest.Save();
+
+                ConfigurationManager oReloaded = new ConfigurationManager("test4.xml");
+
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual("new@example.org", oReloaded.GetParam("base", "email"));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(3, oReloaded.GetParams("base").Count);
+
+                File.Delete("test4.xml");
+            }
+
+            [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
+            public void SetParam_ExistantKey_OtherCase_Saved()
+            {
+                File.Copy("TDD.xml", "test4.xml", true);
+
+                ConfigurationManager oTest = new ConfigurationManager("test4.xml");
+
+                // "EMAIL" is the key 'email' of the fixture: it is updated, not added a second time.
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(oTest.SetParam("base", "EMAIL", "new@example.org"));
+                oTest.Save();
+
+                ConfigurationManager oReloaded = new ConfigurationManager("test4.xml");
+
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual("new@example.org", oReloaded.GetParam("base", "email"));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(3, oReloaded.GetParams("base").Count);
+
+                File.Delete("test4.xml");
+            }
+
+            [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
             public void LoadConfiguration_NoContent()
             {
+                // A blank file is not parsed: it loads with no section and no error.
+                File.WriteAllText("test5.xml", string.Empty);
+
+                ConfigurationManager oTest = new ConfigurationManager("test5.xml");
+
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(0, oTest.ConfigurationValues.Count);
+
+                File.Delete("test5.xml");
             }
 
             [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
             public void LoadConfiguration_AsExpected()
             {
+                File.WriteAllText("test5.xml", @"<?xml version='1.0' encoding='utf-8'?><settings><section name='base'><setting key='email' type='System.String'>utilisateur.test@mail.example</setting></section><section name='limits'><setting key='max' type='System.Int32'>42</setting></section></settings>");
+
+                ConfigurationManager oTest = new ConfigurationManager("test5.xml");
+
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(2, oTest.ConfigurationValues.Count);
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual("utilisateur.test@mail.example", oTest.ConfigurationValues["base"]["email"]);
+                // The value is read with the type given in the file.
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(42, oTest.ConfigurationValues["limits"]["max"]);
+
+                File.Delete("test5.xml");
             }
         }
     }

@@ -362,6 +362,31 @@ namespace VelneRex.Configuration
             }
 
             [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
+            public void Read_NotExistingKey()
+            {
+                VelneRex.Configuration.Ini.Write("TestSection", "TestKey", "TestValue", CONST_INI_PATH);
+
+                // An unknown key gives the default value.
+                string sResult = VelneRex.Configuration.Ini.Read("TestSection", "UnknownKey", CONST_INI_PATH, "DefaultValue");
+
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual("DefaultValue", sResult);
+            }
+
+            [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
+            public void ReadSections_LongList()
+            {
+                // 40 names of 20 characters do not fit in the first 500 bytes: the buffer is doubled
+                // until the whole list fits.
+                for (int i = 0; i < 40; i++)
+                    VelneRex.Configuration.Ini.Write("TestSectionNumber" + i.ToString("000"), "TestKey", "TestValue", CONST_INI_PATH);
+
+                string[] asSections = VelneRex.Configuration.Ini.ReadSections(CONST_INI_PATH).Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(40, asSections.Length);
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual("TestSectionNumber039", asSections[39]);
+            }
+
+            [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
             public void ReadSections_AsExpected()
             {
                 VelneRex.Configuration.Ini.Write("TestSection3", "TestKey3", "TestValue3", CONST_INI_PATH);

@@ -358,7 +358,9 @@ namespace VelneRex.Extension
             public void FillStringPlaceHolder_StringEmpty()
             {
                 var sInput = string.Empty;
-                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(string.Empty, sInput);
+
+                string sOutput = sInput.FillStringPlaceHolder("PLACEHOLDER", "Some value", PlaceHolderOption.None);
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(string.Empty, sOutput);
             }
 
 
