@@ -71,9 +71,7 @@ namespace VelneRex
 		[ExcludeFromCodeCoverage]
 		public static string CurrentDirectory()
 		{
-			// Only the first character of the working directory is returned, so "C:\work" gives
-			// "C".
-			return Environment.CurrentDirectory[0].ToString();
+			return Environment.CurrentDirectory;
 		}
 
 		/// <summary>
@@ -174,6 +172,12 @@ namespace VelneRex
 				// working directory.
 				File.Delete("report.lnk");
 				File.Delete("report.txt");
+			}
+
+            [TestMethod]
+            public void CurrentDirectory_AsExpected()
+			{
+				Assert.AreEqual(Environment.CurrentDirectory, CurrentDirectory());
 			}
 
             [TestMethod]

@@ -286,8 +286,8 @@ namespace VelneRex.Configuration
                 //Parcours des sections
                 foreach (Section oCurrentSection in this.ConfigurationValues)
                 {
-                    // A section whose ToXML throws is silently left out of the written file, while
-                    // the other sections are still saved.
+                    // A section whose ToXML throws stops the save before the file is written, so
+                    // the file keeps its data.
                     try
                     {
                         //Ajout de la section en tant que fille direct de la section principal du XML
@@ -295,6 +295,7 @@ namespace VelneRex.Configuration
                     }
                     catch
                     {
+                        throw;
                     }
 
                 }
@@ -608,6 +609,23 @@ namespace VelneRex.Configuration
 
                 Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual("new@example.org", oReloaded.GetParam("base", "email"));
                 Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(3, oReloaded.GetParams("base").Count);
+
+                File.Delete("test4.xml");
+            }
+
+            [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
+            public void Save_ParamNotWritable_FileKept()
+            {
+                File.Copy("TDD.xml", "test4.xml", true);
+
+                ConfigurationManager oTest = new ConfigurationManager("test4.xml");
+
+                // A Param without key cannot be written: Save must throw before the file is
+                // overwritten, so the section and its parameters stay on disk.
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(oTest.SetParam("base", new Param(null, "value")));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.ThrowsExactly<ArgumentNullException>(() => oTest.Save());
+
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(3, new ConfigurationManager("test4.xml").GetParams("base").Count);
 
                 File.Delete("test4.xml");
             }

@@ -22,7 +22,7 @@ namespace VelneRex.Configuration
         /// Renvoi 0 en cas d'erreurs
         /// </returns>
         [DllImport("kernel32", CharSet = CharSet.Ansi)]
-        private static extern long WritePrivateProfileString(string sSection, string sKey, string sValue, string sIniPath);
+        private static extern int WritePrivateProfileString(string sSection, string sKey, string sValue, string sIniPath);
 
         /// <summary>
         /// Permet de lire une valeur dans un ini.
@@ -82,9 +82,10 @@ namespace VelneRex.Configuration
             //Ecriture dans le fichier ini
             try
             {
-                // The Win32 return code is ignored, so a failed write is not reported. Only
-                // managed exceptions from the call reach the catch block.
-                WritePrivateProfileString(sSection, sKey, sValue, sInitPath);
+                // The Win32 call returns 0 when the write failed, which is reported through the
+                // catch block as well.
+                if (WritePrivateProfileString(sSection, sKey, sValue, sInitPath) == 0)
+                    throw new System.IO.IOException("Ini.Write() : Ecriture impossible dans " + sInitPath);
             }
             catch (Exception oEx)
             {
@@ -227,9 +228,9 @@ namespace VelneRex.Configuration
                     {
                         // The last character is dropped because it is the null after the final
                         // name. For example, "A\0B\0" gives 4 and yields "A\0B". Only an empty
-                        // list gives 0, and then nothing is removed. The bytes are decoded as
-                        // ASCII, so non-ASCII characters in names become '?'.
-                        string sValue = Encoding.ASCII.GetString(oValues, 0, iResult - (iResult > 0 ? 1 : 0));
+                        // list gives 0, and then nothing is removed. The bytes are decoded with the
+                        // same ANSI code page as the marshalled strings.
+                        string sValue = Encoding.Default.GetString(oValues, 0, iResult - (iResult > 0 ? 1 : 0));
                         // The nulls between names become newlines. "A\0B" becomes "A", newline,
                         // "B".
                         var sResult = sValue.Replace("\0", Environment.NewLine);
@@ -313,6 +314,14 @@ namespace VelneRex.Configuration
             public void Write_NullPath()
             {
                 VelneRex.Configuration.Ini.Write("TestSection", "TestKey", "TestValue", string.Empty);
+            }
+
+            [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]
+            [Microsoft.VisualStudio.TestTools.UnitTesting.ExpectedException(typeof(Exception))]
+            public void Write_MissingFolder()
+            {
+                // The API cannot create the file in a missing folder: the write must not look saved.
+                VelneRex.Configuration.Ini.Write("TestSection", "TestKey", "TestValue", System.IO.Path.Combine("TDD_MissingFolder", "Test.ini"));
             }
 
             [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]

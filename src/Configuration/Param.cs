@@ -66,8 +66,8 @@ namespace VelneRex.Configuration {
             // Type de la variable.
             ParamType = Type.GetType(oXML.Attribute(CONST_PARAM_TYPE_ATTRIBUTE).Value);
 
-            // Valeur.
-            Value = Convert.ChangeType(oXML.Value, ParamType);
+            // Valeur, lue comme ToXML l'écrit : en culture invariante.
+            Value = Convert.ChangeType(oXML.Value, ParamType, System.Globalization.CultureInfo.InvariantCulture);
 
             // Encodé ?
             IsEncrypted = oXML.Attribute(CONST_IS_ENCODED_ATTRIBUTE) != null;
@@ -214,6 +214,24 @@ namespace VelneRex.Configuration {
                 Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(string.IsNullOrEmpty(oParam.Description));
                 Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(typeof(string), oParam.ParamType);
                 Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(oParam.IsEncrypted);
+            }
+
+            /// <summary>
+            /// ToXML writes numbers in the invariant culture, so they read back the same under a
+            /// culture with a decimal comma.
+            /// </summary>
+            [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod]
+            public void Constructor_XML_DecimalCommaCulture() {
+                System.Globalization.CultureInfo oCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+                try {
+                    Param oParam = new Param(new Param("ratio", 1.5).ToXML());
+
+                    Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual(1.5, oParam.Value);
+                }
+                finally {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = oCulture;
+                }
             }
 
             /// <summary>

@@ -129,8 +129,8 @@ namespace VelneRex.Configuration {
             );
 
             foreach (Param oParam in this) {
-                // A parameter that throws while being serialized is skipped, so the output may
-                // leave some out without any error.
+                // A parameter that throws while being serialized is rethrown, so that no save
+                // leaves it out without an error.
                 try {
                     XElement oParamXML = oParam.ToXML();
 
@@ -138,7 +138,7 @@ namespace VelneRex.Configuration {
                     if (oParamXML != null)
                         oSection.Add(oParamXML);
                 }
-                catch { }
+                catch { throw; }
             }
 
             // A section with no writable parameters gives a self-closing element.

@@ -123,7 +123,8 @@ namespace VelneRex.Extension
         {
             string sInputValue = oPlaceHolderValue == null ? null : oPlaceHolderValue.ToString();
             
-            switch (eOption)
+            // Une valeur nulle ou vide n'a pas de casse à changer.
+            switch (string.IsNullOrEmpty(sInputValue) ? PlaceHolderOption.None : eOption)
             {
                 case PlaceHolderOption.MinifyFirstLetter:
                     if (sInputValue.Length == 1)
@@ -434,6 +435,16 @@ namespace VelneRex.Extension
 
                 string sOutput = sInput.FillStringPlaceHolder("PLACEHOLDER", "abcd", PlaceHolderOption.ToUpper);
                 Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual("Test ABCD", sOutput);
+            }
+
+            [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod]
+            public void FillStringPlaceHolder_Option_EmptyOrNullValue()
+            {
+                var sInput = "Test [PLACEHOLDER]";
+
+                // An empty or null value only removes the tag, whatever the option.
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual("Test ", sInput.FillStringPlaceHolder("PLACEHOLDER", string.Empty, PlaceHolderOption.MinifyFirstLetter));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.AreEqual("Test ", sInput.FillStringPlaceHolder("PLACEHOLDER", null, PlaceHolderOption.ToLower));
             }
 
             [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod]

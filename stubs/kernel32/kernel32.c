@@ -103,7 +103,7 @@ static Line *ReadLines(const char *sPath, char **psText, size_t *pnLines)
  * Sets the key's value, adding the key at the end of its section, and the section at the end of
  * the file (created when missing). Returns non-zero on success.
  */
-long WritePrivateProfileString(const char *sSection, const char *sKey, const char *sValue, const char *sPath)
+int WritePrivateProfileString(const char *sSection, const char *sKey, const char *sValue, const char *sPath)
 {
     if (sSection == NULL || sKey == NULL || sValue == NULL || sPath == NULL)
         return 0;
