@@ -178,9 +178,7 @@ namespace VelneRex.Configuration
                                 // Convert.ChangeType needs the value to implement IConvertible for
                                 // any real conversion. A null value combined with a value-type
                                 // target throws.
-                                var oConvertedValue = Convert.ChangeType(oValue, oCurrentParam.ParamType);
-
-                                oCurrentParam.Value = oConvertedValue;
+                                oCurrentParam.Value = Convert.ChangeType(oValue, oCurrentParam.ParamType);
                             }
                             else
                                 oCurrentParam.Value = oValue;
@@ -348,7 +346,7 @@ namespace VelneRex.Configuration
                         this.ConfigurationValues.Clear();
 
                         //Récupération de chaque groupe
-                        foreach (XElement oSection in oXMLConfigurationFile.Root.Elements("section"))
+                        foreach (XElement oSection in oXMLConfigurationFile.Root.Elements(Section.CONST_SECTION_ELEMENT_NAME))
                         {
                             //Archive le contenu de chacun
                             this.ConfigurationValues.Add(new Section(oSection));

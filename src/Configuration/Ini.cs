@@ -233,8 +233,7 @@ namespace VelneRex.Configuration
                         string sValue = Encoding.Default.GetString(oValues, 0, iResult - (iResult > 0 ? 1 : 0));
                         // The nulls between names become newlines. "A\0B" becomes "A", newline,
                         // "B".
-                        var sResult = sValue.Replace("\0", Environment.NewLine);
-                        return sResult;
+                        return sValue.Replace("\0", Environment.NewLine);
                     }
 
                     // The size doubles with no upper limit. The loop only ends when the list fits
@@ -303,10 +302,10 @@ namespace VelneRex.Configuration
 
                 Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(System.IO.File.Exists(CONST_INI_PATH));
 
-                string sReadPath = System.IO.File.ReadAllText(CONST_INI_PATH);
+                string sFileContent = System.IO.File.ReadAllText(CONST_INI_PATH);
 
-                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(sReadPath.Contains("[TestSection]"));
-                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(sReadPath.Contains("TestKey=TestValue"));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(sFileContent.Contains("[TestSection]"));
+                Microsoft.VisualStudio.TestTools.UnitTesting.Assert.IsTrue(sFileContent.Contains("TestKey=TestValue"));
             }
 
             [Microsoft.VisualStudio.TestTools.UnitTesting.TestMethod()]

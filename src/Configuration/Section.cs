@@ -91,7 +91,7 @@ namespace VelneRex.Configuration {
 
             // Only direct child elements named "setting" are read, in document order; other
             // children are skipped.
-            foreach (XElement oParamXML in oXML.Elements("setting")) {
+            foreach (XElement oParamXML in oXML.Elements(Param.CONST_PARAM_ELEMENT_NAME)) {
                 // A setting that fails to parse, from a missing attribute, an unknown type or a
                 // value that cannot convert, is dropped silently, so the section may end up with
                 // fewer entries than the XML.
