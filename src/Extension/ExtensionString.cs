@@ -176,14 +176,13 @@ namespace VelneRex.Extension
 
             var oFilteredString = new StringBuilder();
 
-            string strValue = sValue;
-            for (var i = 0; i < strValue.Length; i++)
+            for (var i = 0; i < sValue.Length; i++)
             {
-                char nChar = strValue[i];
-                if (acForbiddenChars.Contains(nChar))
+                char cChar = sValue[i];
+                if (acForbiddenChars.Contains(cChar))
                     oFilteredString.Append(sReplacementString);
                 else
-                    oFilteredString.Append(nChar);
+                    oFilteredString.Append(cChar);
             }
 
             return oFilteredString.ToString();
@@ -205,9 +204,9 @@ namespace VelneRex.Extension
 
             for (int i = 0; i < oNormalizedString.Length; i++)
             {
-                char a_Caract = oNormalizedString[i];
-                if (System.Globalization.CharUnicodeInfo.GetUnicodeCategory(a_Caract) != System.Globalization.UnicodeCategory.NonSpacingMark)
-                    oStringBuilder.Append(a_Caract);
+                char cChar = oNormalizedString[i];
+                if (System.Globalization.CharUnicodeInfo.GetUnicodeCategory(cChar) != System.Globalization.UnicodeCategory.NonSpacingMark)
+                    oStringBuilder.Append(cChar);
             }
 
             return oStringBuilder.ToString();
@@ -269,8 +268,7 @@ namespace VelneRex.Extension
         /// <returns>Chaine compressée.</returns>
         public static string CompressSpaces(this string sValue)
         {
-            System.Text.RegularExpressions.RegexOptions options = System.Text.RegularExpressions.RegexOptions.None;
-            var regex = new System.Text.RegularExpressions.Regex("[ ]{2,}", options);
+            var regex = new System.Text.RegularExpressions.Regex("[ ]{2,}");
             return regex.Replace(sValue, " ").Trim();
         }
 
