@@ -35,7 +35,7 @@ namespace VelneRex.Compression
                 {
                     case EnumCompressionType.GZIP: return GZIP_Compress(sStringToCompress);
                     case EnumCompressionType.Base64: return base64_encode(sStringToCompress);
-                    case EnumCompressionType.SevenZIP: return SevenZIP_Compress(sStringToCompress);
+                    case EnumCompressionType.SevenZIP: return Deflate_Compress(sStringToCompress);
                     default: return null;
                 }
             }
@@ -56,7 +56,7 @@ namespace VelneRex.Compression
                 {
                     case EnumCompressionType.GZIP: return GZIP_Decompress(abDataToDecompress);
                     case EnumCompressionType.Base64: return base64_decode(abDataToDecompress);
-                    case EnumCompressionType.SevenZIP: return SevenZIP_Decompress(abDataToDecompress);
+                    case EnumCompressionType.SevenZIP: return Deflate_Decompress(abDataToDecompress);
                     default: return string.Empty;
                 }
             }
@@ -236,12 +236,12 @@ namespace VelneRex.Compression
 
 
         /// <summary>
-        /// Méthode privée pour la compression SevenZIP
+        /// Méthode privée pour la compression Deflate
         /// </summary>
         /// <param name="sValue"></param>
         /// <param name="eCompressionLevel"></param>
         /// <returns></returns>
-        private static byte[] SevenZIP_Compress(string sValue, Ionic.Zlib.CompressionLevel eCompressionLevel = Ionic.Zlib.CompressionLevel.BestCompression)
+        private static byte[] Deflate_Compress(string sValue, Ionic.Zlib.CompressionLevel eCompressionLevel = Ionic.Zlib.CompressionLevel.BestCompression)
         {
             byte[] abData = null;
             if (!string.IsNullOrEmpty(sValue))
@@ -260,11 +260,11 @@ namespace VelneRex.Compression
         }
 
         /// <summary>
-        /// Méthode privée pour la décompression SevenZIP
+        /// Méthode privée pour la décompression Deflate
         /// </summary>
         /// <param name="abData"></param>
         /// <returns></returns>
-        private static string SevenZIP_Decompress(byte[] abData)
+        private static string Deflate_Decompress(byte[] abData)
         {
             string sResult = string.Empty;
             if (abData != null)
@@ -287,7 +287,7 @@ namespace VelneRex.Compression
 
 
 
-        #region TestClassno Tests
+        #region Tests
 
 
 
@@ -373,7 +373,7 @@ namespace VelneRex.Compression
             [TestMethod()]
             public void Compress_7ZIP_AsExpected()
             {
-                byte[] abExpected = CompressionHelper.SevenZIP_Compress("Test", Ionic.Zlib.CompressionLevel.BestCompression);
+                byte[] abExpected = CompressionHelper.Deflate_Compress("Test", Ionic.Zlib.CompressionLevel.BestCompression);
                 byte[] abActual = CompressionHelper.Compress("Test", EnumCompressionType.SevenZIP);
                 CollectionAssert.AreEqual(abExpected, abActual);
             }
@@ -418,7 +418,7 @@ namespace VelneRex.Compression
             /// Vérifie la décompression GZIP
             ///</summary>
             [TestMethod()]
-            public void Decompress_EmptyString()
+            public void Decompress_GZIP_AsExpected()
             {
                 byte[] oData = Compression.CompressionHelper.Compress("Test", EnumCompressionType.GZIP);
                 string sResult = Compression.CompressionHelper.Decompress(oData, EnumCompressionType.GZIP);
@@ -513,7 +513,7 @@ namespace VelneRex.Compression
             /// Vérifie le base64_decode PAP
             ///</summary>
             [TestMethod()]
-            public void base64_decodee_AsExpected()
+            public void base64_decode_AsExpected()
             {
                 string sResult = CompressionHelper.base64_decode(Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes("MyStringToDecode"))));
                 Assert.IsNotNull(sResult);
@@ -588,29 +588,29 @@ namespace VelneRex.Compression
 
 
 
-            #region SevenZIP_Compress
+            #region Deflate_Compress
 
 
 
             /// <summary>
-            /// Vérifie le SevenZIP_Compress d'une chaine vide
+            /// Vérifie le Deflate_Compress d'une chaine vide
             ///</summary>
             [TestMethod()]
-            public void SevenZIP_Compress_EmptyString()
+            public void Deflate_Compress_EmptyString()
             {
-                byte[] result = CompressionHelper.SevenZIP_Compress(string.Empty);
+                byte[] result = CompressionHelper.Deflate_Compress(string.Empty);
                 Assert.IsNull(result);
             }
 
             /// <summary>
-            /// Vérifie le SevenZIP_Compress PAP
+            /// Vérifie le Deflate_Compress PAP
             ///</summary>
             [TestMethod()]
-            public void SevenZIP_Compress_AsExpected()
+            public void Deflate_Compress_AsExpected()
             {
-                byte[] result = CompressionHelper.SevenZIP_Compress("MyString To SevenZIP Compression");
+                byte[] result = CompressionHelper.Deflate_Compress("MyString To Deflate Compression");
                 Assert.IsNotNull(result);
-                Assert.AreEqual("MyString To SevenZIP Compression", CompressionHelper.SevenZIP_Decompress(result));
+                Assert.AreEqual("MyString To Deflate Compression", CompressionHelper.Deflate_Decompress(result));
             }
 
 
@@ -619,29 +619,29 @@ namespace VelneRex.Compression
 
 
 
-            #region SevenZIP_Decompress
+            #region Deflate_Decompress
 
 
 
             /// <summary>
-            /// Vérifie le SevenZIP_Decompress d'un tableau de bytes null
+            /// Vérifie le Deflate_Decompress d'un tableau de bytes null
             ///</summary>
             [TestMethod()]
-            public void SevenZIP_Decompress_NullData()
+            public void Deflate_Decompress_NullData()
             {
-                string result = CompressionHelper.SevenZIP_Decompress(null);
+                string result = CompressionHelper.Deflate_Decompress(null);
                 Assert.IsTrue(string.IsNullOrWhiteSpace(result));
             }
 
             /// <summary>
-            /// Vérifie le SevenZIP_Decompress PAP
+            /// Vérifie le Deflate_Decompress PAP
             ///</summary>
             [TestMethod()]
-            public void SevenZIP_Decompress_AsExpected()
+            public void Deflate_Decompress_AsExpected()
             {
-                byte[] abData = CompressionHelper.SevenZIP_Compress("MyString To SevenZIP Compression");
-                string sResult = CompressionHelper.SevenZIP_Decompress(abData);
-                Assert.AreEqual("MyString To SevenZIP Compression", sResult);
+                byte[] abData = CompressionHelper.Deflate_Compress("MyString To Deflate Compression");
+                string sResult = CompressionHelper.Deflate_Decompress(abData);
+                Assert.AreEqual("MyString To Deflate Compression", sResult);
             }
 
 
